@@ -1,0 +1,12 @@
+using UnityEngine;
+using Bigfoot;
+
+public class RestoreOnClick : MonoBehaviour {
+
+	void OnClick()
+	{
+		// Restores earlier store purchases when NGUI reports a click here.
+		Singleton<Store>.Instance.RestoreTransactions();
+	}
+
+}
