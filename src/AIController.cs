@@ -27,6 +27,11 @@ public class AIController : MonoBehaviour
 
 	void Update ()
 	{
+		// Fires at the player while chasing it.
+		if (PlayerTransform != null && AIControl.Target == PlayerTransform)
+		{
+			GetComponent<GunController>().Shoot();
+		}
 	}
 
 	IEnumerator SwitchTargetEverySeconds()

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Bigfoot;
 using System.Collections;
 
 [RequireComponent(typeof(AudioSource))]

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Bigfoot;
 
 //Attached to a button to play a sound effect
 [RequireComponent(typeof(AudioSource))]

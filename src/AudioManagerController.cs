@@ -1,5 +1,5 @@
 using UnityEngine;
-using Bigfoot;
+using Midelio;
 
 public class AudioManagerController : Singleton<AudioManagerController>
 {

@@ -1,4 +1,3 @@
-using Bigfoot;
 using System;
 using UnityEngine;
 

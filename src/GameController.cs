@@ -1,5 +1,4 @@
 using Midelio;
-using Telrimex;
 using UnityEngine;
 
 public class GameController : MonoBehaviour

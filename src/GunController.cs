@@ -97,7 +97,7 @@ public class GunController : MonoBehaviour
     public void SetBulletDamage(int damage)
     {
         Bullet.GetComponent<Bullet>().Damage = damage;
-        GameEvents.AmmoChanged(Amount);
+        if (IsUser) GameEvents.AmmoChanged(Amount);
     }
 
     public void Shoot()
@@ -114,12 +114,12 @@ public class GunController : MonoBehaviour
                 rateTime = Time.time;
                 F3DPool.instance.Spawn(Bullet.transform, LeftGun.transform.position, LeftGun.transform.rotation, transform);
                 F3DPool.instance.Spawn(Bullet.transform, RightGun.transform.position, RightGun.transform.rotation, transform);
-                GameEvents.AmmoChanged(Amount);
+                if (IsUser) GameEvents.AmmoChanged(Amount);
             }
         }
         // On empty ammo the gun falls back to a default: the shoot button is released, damage 10,
         // rate 0.16 and Amount int.MaxValue so it does not run dry again.
-        if (Amount <= 0)
+        if (IsUser && Amount <= 0)
         {
             Midelio.BFEventsTouchInput.Release(new Midelio.TouchInput() { Key = Midelio.BFKInputKey.SHOOT });
             PlayerPrefs.SetInt("currentGun", 0);
@@ -142,6 +142,7 @@ public class GunController : MonoBehaviour
             Midelio.BFEventsTouchInput.OnClick += ButtonClicked;
             GameEvents.OnTargetLocked += TargetLocked;
             GameEvents.OnTargetUnlocked += TargetUnlocked;
+            GameEvents.OnShoot += Shoot;
         }
     }
 
@@ -174,6 +175,7 @@ public class GunController : MonoBehaviour
             Midelio.BFEventsTouchInput.OnClick -= ButtonClicked;
             GameEvents.OnTargetLocked -= TargetLocked;
             GameEvents.OnTargetUnlocked -= TargetUnlocked;
+            GameEvents.OnShoot -= Shoot;
         }
     }
 

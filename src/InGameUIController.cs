@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using UnitySampleAssets.Vehicles.Aeroplane;
-using Bigfoot;
+using Midelio;
 
 public class InGameUIController : MonoBehaviour {
 

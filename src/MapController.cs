@@ -1,6 +1,5 @@
 using System;
 using Midelio;
-using Telrimex;
 using UnityEngine;
 
 public class MapController : MonoBehaviour

@@ -1,3 +1,4 @@
+using System.Collections;
 using UnityEngine;
 
 [System.Serializable]
@@ -80,17 +81,18 @@ public class PlayerPlane : MonoBehaviour
         GameEvents.SpeedChange(0);
         GameEvents.PlayerDestroyed();
         F3DPool.instance.Spawn(Explotion.transform, this.transform.position, Quaternion.identity, null);
-        // Invoke still runs after Destroy in the same frame, so the tutorial reloads two seconds
-        // later.
+        // A destroyed plane's Invoke is dropped, so the reload two seconds later runs on the
+        // event system, which outlives the plane.
         Destroy(this.gameObject);
         if (Application.loadedLevelName == "Tutorial")
         {
-            Invoke("ReloadTutorial", 2);
+            Midelio.Singleton<GeneralEventSystem>.Instance.StartCoroutine(ReloadTutorial());
         }
     }
 
-    void ReloadTutorial()
+    IEnumerator ReloadTutorial()
     {
+        yield return new WaitForSeconds(2);
         Application.LoadLevel("Tutorial");
     }
 

@@ -1,6 +1,6 @@
 using System;
 using System.Globalization;
-using Bigfoot;
+using Midelio;
 using UnityEngine;
 
 /// <summary>
@@ -868,7 +868,7 @@ public class ShopController : Singleton<ShopController>
             ChangeSkin(_currentSkinIndex.ToString());
             
             //GA
-            GA.API.Business.NewEvent("const_"+_currentPlane.Name, "COINS", _currentSkin.Price);
+            GA.API.Business.NewEvent("const_"+_currentPlane.Name, "COINS", _currentPlane.Price);
             
             var lastLevel = PlayerPrefs.GetString("LastPlayedLevel", "DIDNT_PLAY");
             GA.API.Design.NewEvent(_currentPlane.Name + ":COINS:" + lastLevel);

@@ -1,6 +1,5 @@
 using System.Collections;
 using System.Collections.Generic;
-using Telrimex;
 using UnityEngine;
 
 public class StoryLevelController : GameController
@@ -132,6 +131,7 @@ public class StoryLevelController : GameController
 		yield return new WaitForSeconds(6);
 		// Makes the points used so far available again after the 6 second pause.
 		SpawnPositions.AddRange(UsedPositions);
+		UsedPositions.Clear();
 		
 		// Wave sizes run 2, 3, then last wave times 1.4, truncated: 3 gives 4, and 4 gives 5.
 		// Chase probability rises by 0.1 per wave up to 1, and the switch time grows by 5 seconds
@@ -169,6 +169,7 @@ public class StoryLevelController : GameController
 			while (pos == null)
 			{
 				SpawnPositions.AddRange(UsedPositions);
+				UsedPositions.Clear();
 				yield return new WaitForSeconds(4);
 				pos = GetRandomSpawnPosition();
 			}

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnitySampleAssets.Vehicles.Aeroplane;
 using UnityEngine.UI;
-using UnityEngine.SocialPlatforms;
 
     public class TrainingController : GameController
     {
@@ -41,6 +40,7 @@ using UnityEngine.SocialPlatforms;
         protected override void LevelLoaded(ISceneDTO sceneDto)
         {
             base.LevelLoaded(sceneDto);
+            PlaneController = PlayerSpawnPoint.GetComponentInChildren<AeroplaneController>();
             _levelDto = (TrainingLevelDTO) sceneDto;
 		    _secondsOfFuel = _levelDto.DurationInSecs;
             _scoreToWin = _levelDto.ScoreToWin;

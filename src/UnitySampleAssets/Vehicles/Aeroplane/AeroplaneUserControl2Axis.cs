@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnitySampleAssets.CrossPlatformInput;
 using UnitySampleAssets.Vehicles.Aeroplane;
-using Bigfoot;
+using Midelio;
 using System.Collections.Generic;
 using System.Collections;
 
@@ -20,6 +20,7 @@ namespace UnitySampleAssets.Vehicles.Aeroplane
         public float maxPitchAngle = 0.8f;
         public bool IsTakingOff = true;
         public float SprintTime = 4f;
+        public float TakeoffTime = 3f;
         public float SprintRecoveryMultiplier = 1f;
         bool _canSprint = true;
         AeroplaneController aeroplane;
@@ -35,6 +36,13 @@ namespace UnitySampleAssets.Vehicles.Aeroplane
             // Sprint doubles the engine power captured at start, so a change to maxEnginePower
             // made elsewhere after Start is overwritten.
             SprintEnginePower = aeroplane.maxEnginePower * 2f;
+            Invoke("EndTakeoff", TakeoffTime);
+        }
+
+        void EndTakeoff()
+        {
+            IsTakingOff = false;
+            GameEvents.Takeoff();
         }
 
         private void FixedUpdate()
@@ -64,6 +72,7 @@ namespace UnitySampleAssets.Vehicles.Aeroplane
             }
             // Reports the amount used each step, e.g. SprintTime 4 with 1.5 left reports 2.5.
             GameEvents.SprintUsed(SprintTime - currentSprintTimeLeft);
+            GameEvents.SpeedChange(aeroplane.ForwardSpeed);
             float throttle = _isBreaking ? -1 : 1; 
 
             // Takes throttle as -1 for braking or 1 otherwise.
@@ -128,6 +137,7 @@ namespace UnitySampleAssets.Vehicles.Aeroplane
             // Subscriptions are removed in OnDisable, so a disabled control ignores touches.
             BFEventsTouchInput.OnPress += ButtonPressed;
             BFEventsTouchInput.OnRelease += ButtonReleased;
+            GameEvents.OnBrakePressed += BrakePressed;
 
         }
         private void OnDisable()
@@ -135,6 +145,7 @@ namespace UnitySampleAssets.Vehicles.Aeroplane
 
             BFEventsTouchInput.OnPress -= ButtonPressed;
             BFEventsTouchInput.OnRelease -= ButtonReleased;
+            GameEvents.OnBrakePressed -= BrakePressed;
         }
 
 

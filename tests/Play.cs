@@ -1,0 +1,39 @@
+using System;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
+// Plays the example's levels from fresh saved data with the commands a player types.
+public abstract class Play : IDisposable
+{
+	readonly TextWriter console = Console.Out;
+	protected readonly StringWriter Out = new StringWriter();
+	protected readonly string Dir = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+
+	protected Play() { Engine.SetDataPath(Dir); }
+
+	protected void Start(string level = "Splash")
+	{
+		Console.SetOut(Out);
+		Host.Start(Dir, level);
+		Host.Do("wait 0.1");
+	}
+
+	protected void Do(params string[] lines) { foreach (string line in lines) Host.Do(line); }
+	protected GameObject Find(string path) { return Engine.Find(path); }
+	protected T Get<T>(string path) { return Engine.Find(path).GetComponent<T>(); }
+	protected static object Field(object target, string name)
+	{
+		return target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(target);
+	}
+	protected string Printed { get { return Out.ToString(); } }
+
+	public void Dispose()
+	{
+		Engine.Reset();
+		Console.SetOut(console);
+		try { Directory.Delete(Dir, true); } catch (IOException) { }
+	}
+}
