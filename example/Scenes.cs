@@ -263,6 +263,7 @@ public static class Scenes
 				SurvivalMission = MissionButton("Survival" + m, holder, Mission(m, 2, 0, true)),
 				TimedMission = MissionButton("Timed" + m, holder, Mission(-1, -1, 3, false)),
 			};
+			maps[m].TimedMission.GetComponent<StoryLevelButton>().StoryDto.Coins = 500;
 			Add<Midelio.Timer>("Timer", maps[m].TimedMission.transform);
 		}
 		MapController mc = mapsGo.AddComponent<MapController>();

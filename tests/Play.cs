@@ -21,7 +21,22 @@ public abstract class Play : IDisposable
 		Host.Do("wait 0.1");
 	}
 
+	protected const string Plane = "Hawk_0(Clone)";
+
 	protected void Do(params string[] lines) { foreach (string line in lines) Host.Do(line); }
+
+	// From the menu, the mission behind that button.
+	protected void Mission(string button = "Mission0_0")
+	{
+		Start("Menu");
+		Do("click " + button, "wait 0.1");
+	}
+
+	// Takes the next enemy down with the player's missiles (two hits of 50 on 100 armor).
+	protected void ShootDownEnemy()
+	{
+		Do("tap MISSILE", "wait 0.02", "hit EnemyPlane(Clone) Missile(Clone)", "hit EnemyPlane(Clone) Missile(Clone)", "wait 0.02");
+	}
 	protected GameObject Find(string path) { return Engine.Find(path); }
 	protected T Get<T>(string path) { return Engine.Find(path).GetComponent<T>(); }
 	protected static object Field(object target, string name)

@@ -66,6 +66,12 @@ namespace UnityEngine
 			return t == null ? null : t.gameObject;
 		}
 
+		// The live objects of the loaded level with that name.
+		public static GameObject[] FindAll(string name)
+		{
+			return objects.Where(g => g.name == name && g.activeInHierarchy && !g.InPrefab).ToArray();
+		}
+
 		public static void LoadLevel(string name)
 		{
 			pendingLevel = name;
