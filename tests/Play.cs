@@ -12,11 +12,14 @@ public abstract class Play : IDisposable
 	protected readonly StringWriter Out = new StringWriter();
 	protected readonly string Dir = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
 
-	protected Play() { Engine.SetDataPath(Dir); }
+	protected Play()
+	{
+		Engine.SetDataPath(Dir);
+		Console.SetOut(Out);
+	}
 
 	protected void Start(string level = "Splash")
 	{
-		Console.SetOut(Out);
 		Host.Start(Dir, level);
 		Host.Do("wait 0.1");
 	}
