@@ -54,6 +54,8 @@ public static class Host
 		if (a.Length == 0 || a[0].StartsWith("#")) return;
 		Console.WriteLine("> " + line.Trim());
 		GameObject go = a.Length > 1 && new[] { "click", "call", "hit", "crash", "show" }.Contains(a[0]) ? Obj(a[1]) : null;
+		// Physics reaches active objects only.
+		if (go != null && (a[0] == "hit" || a[0] == "crash") && !go.activeInHierarchy) { Console.WriteLine(a[1] + " is not active"); return; }
 		try
 		{
 			switch (a[0])
