@@ -17,7 +17,7 @@ public class FlightTests : Play
 		Do("wait 2.5");
 		Assert.False(Get<AeroplaneUserControl2Axis>(Plane).IsTakingOff);
 		Assert.True(plane.RollAngle > 0);
-		Assert.True(Get<UI2DSprite>("SpeedBar").fillAmount > 0);
+		Assert.InRange(Get<UI2DSprite>("SpeedBar").fillAmount, 0.05f, 0.5f);
 	}
 
 	[Fact]

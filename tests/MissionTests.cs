@@ -83,6 +83,7 @@ public class MissionTests : Play
 			GameObject[] enemies = Engine.FindAll("EnemyPlane(Clone)");
 			Assert.Equal(sizes[wave], enemies.Length);
 			Assert.Equal(sizes[wave], enemies.Select(e => e.transform.position).Distinct().Count());
+			Assert.Equal(6 - sizes[wave], Get<StoryLevelController>("LevelController").SpawnPositions.Count);
 			if (wave == sizes.Length - 1) break;
 			for (int i = 0; i < sizes[wave]; i++) Do("call EnemyPlane(Clone) KillEnemy", "wait 0.02");
 			if (wave == 0)
@@ -91,6 +92,8 @@ public class MissionTests : Play
 				Assert.Equal("WAVE: 1\nCOMPLETED!", Get<UILabel>("WaveEndTexts(Clone)/Text").text);
 			}
 		}
+		// Guns of the enemies spawned later leave the player's ammo alone.
+		Assert.Equal("-", Get<InGameUIController>("Hud").AmmoLeft);
 		Do("wait 45", "crash " + Plane + " Spawn0", "wait 3.1");
 		LostPanel lost = Get<LostPanel>("LostPanel");
 		Assert.Equal("GAME ENDED", lost.Title.text);
