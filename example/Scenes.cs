@@ -133,9 +133,8 @@ public static class Scenes
 
 	static void Splash()
 	{
-		Make("Logo");
 		SplashController sc = Add<SplashController>("SplashController");
-		sc.CompanySplash = GameObject.Find("Logo") ?? Engine.Find("Logo");
+		sc.CompanySplash = Make("Logo");
 		sc.TimeToWait = 6f;
 
 		// The loading cover lives under the audio manager, which outlives every level.

@@ -31,7 +31,6 @@ namespace UnityEngine
 			playedAt = Time.time;
 			Console.WriteLine("[audio] " + name + " plays " + (clip == null ? "nothing" : clip.name));
 		}
-		public void Stop() { playing = false; }
 		public void PlayOneShot(AudioClip clip) { Console.WriteLine("[audio] " + name + " one shot " + (clip == null ? "nothing" : clip.name)); }
 	}
 
@@ -39,7 +38,6 @@ namespace UnityEngine
 	{
 		public bool isPlaying { get; private set; }
 		public void Play(bool withChildren = true) { isPlaying = true; }
-		public void Stop() { isPlaying = false; }
 	}
 
 	public class Renderer : Component
@@ -57,26 +55,21 @@ namespace UnityEngine
 	public class Rigidbody : Component
 	{
 		public Vector3 velocity;
-		public float mass = 1f;
 
+		// A body of mass 1: a force acts for one physics step, an impulse at once.
 		public void AddRelativeForce(Vector3 force, ForceMode mode = ForceMode.Force)
 		{
 			Vector3 f = transform.rotation * force;
-			if (mode == ForceMode.Force || mode == ForceMode.Acceleration) f *= Time.fixedDeltaTime;
-			if (mode == ForceMode.Force || mode == ForceMode.Impulse) f /= mass;
-			velocity += f;
+			velocity += mode == ForceMode.Force || mode == ForceMode.Acceleration ? f * Time.fixedDeltaTime : f;
 		}
 	}
 
 	public class Collider : Component { }
-	public class BoxCollider : Collider { }
 
 	public class Collision
 	{
 		public Collision(GameObject other) { gameObject = other; }
 		public GameObject gameObject { get; private set; }
-		public Transform transform { get { return gameObject.transform; } }
-		public Collider collider { get { return gameObject.GetComponent<Collider>(); } }
 	}
 
 	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }

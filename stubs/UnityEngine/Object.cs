@@ -75,7 +75,6 @@ namespace UnityEngine
 			Engine.objects.Add(this);
 		}
 
-		public GameObject gameObject { get { return this; } }
 		public bool activeSelf { get { return active; } }
 		public bool activeInHierarchy
 		{
@@ -132,11 +131,6 @@ namespace UnityEngine
 		{
 			return Engine.objects.FirstOrDefault(g => g.tag == tag && g.activeInHierarchy && !g.InPrefab);
 		}
-
-		public static GameObject Find(string name)
-		{
-			return Engine.objects.FirstOrDefault(g => g.name == name && g.activeInHierarchy && !g.InPrefab);
-		}
 	}
 
 	public class Component : Object
@@ -156,9 +150,7 @@ namespace UnityEngine
 		}
 
 		public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
-		public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
 		public T GetComponentInChildren<T>() { return gameObject.GetComponentInChildren<T>(); }
-		public void SendMessage(string methodName, object value = null) { gameObject.SendMessage(methodName, value); }
 	}
 
 	public class Behaviour : Component
@@ -169,31 +161,25 @@ namespace UnityEngine
 			get { return _enabled; }
 			set { if (_enabled == value) return; _enabled = value; Engine.Sync(gameObject); }
 		}
-		public bool isActiveAndEnabled { get { return _enabled && gameObject.activeInHierarchy; } }
 	}
 
 	public class MonoBehaviour : Behaviour
 	{
 		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
-		public void StopAllCoroutines() { Engine.StopCoroutines(this); }
 
 		// Dropped when this behaviour is destroyed before it is due.
 		public void Invoke(string methodName, float time)
 		{
 			Engine.invokes.Add(new Engine.Pending { owner = this, method = methodName, due = Time.time + time, frame = Time.frameCount });
 		}
-		public void CancelInvoke() { Engine.invokes.RemoveAll(p => p.owner == this); }
-		public void CancelInvoke(string methodName) { Engine.invokes.RemoveAll(p => p.owner == this && p.method == methodName); }
-		public bool IsInvoking(string methodName) { return Engine.invokes.Any(p => p.owner == this && p.method == methodName); }
 	}
 
-	public class Transform : Component, IEnumerable
+	public class Transform : Component
 	{
 		Transform _parent;
 		internal List<Transform> children = new List<Transform>();
 		public Vector3 localPosition;
 		public Quaternion localRotation = Quaternion.identity;
-		public Vector3 localScale = Vector3.one;
 
 		public Vector3 position
 		{
@@ -206,15 +192,11 @@ namespace UnityEngine
 			set { localRotation = _parent == null ? value : Quaternion.Inverse(_parent.rotation) * value; }
 		}
 		public Vector3 forward { get { return rotation * Vector3.forward; } }
-		public Vector3 up { get { return rotation * Vector3.up; } }
-		public Vector3 right { get { return rotation * Vector3.right; } }
-		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
 
 		public Transform parent { get { return _parent; } set { SetParent(value, true); } }
 		public Transform root { get { return _parent == null ? this : _parent.root; } }
 		public int childCount { get { return children.Count; } }
 		public Transform GetChild(int index) { return children[index]; }
-		public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
 
 		public Transform Find(string name)
 		{
@@ -238,14 +220,10 @@ namespace UnityEngine
 			if (worldPositionStays) { position = pos; rotation = rot; }
 			Engine.Sync(gameObject);
 		}
-
-		public void Translate(Vector3 translation) { position += rotation * translation; }
-		public void LookAt(Transform target) { rotation = Quaternion.LookRotation(target.position - position); }
 	}
 
 	public class YieldInstruction { }
 	public class WaitForEndOfFrame : YieldInstruction { }
-	public class WaitForFixedUpdate : YieldInstruction { }
 	public class WaitForSeconds : YieldInstruction
 	{
 		internal float seconds;
@@ -254,7 +232,6 @@ namespace UnityEngine
 	public class AsyncOperation : YieldInstruction
 	{
 		public bool isDone { get; internal set; }
-		public float progress { get { return isDone ? 1f : 0f; } }
 	}
 
 	public sealed class Coroutine : YieldInstruction

@@ -44,9 +44,6 @@ namespace UnityEngine
 		public static void SetInt(string key, int value) { Set(key, value); }
 		public static void SetFloat(string key, float value) { Set(key, value); }
 		public static void SetString(string key, string value) { Set(key, value); }
-		public static bool HasKey(string key) { return values.ContainsKey(key); }
-		public static void DeleteKey(string key) { values.Remove(key); Save(); }
-		public static void DeleteAll() { values.Clear(); Save(); }
 		// Host side: every key and value, sorted by key.
 		public static IEnumerable<KeyValuePair<string, object>> All { get { return values.OrderBy(kv => kv.Key, StringComparer.Ordinal); } }
 	}
@@ -66,8 +63,6 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log(object message) { Console.WriteLine(message); }
-		public static void LogWarning(object message) { Console.WriteLine(message); }
-		public static void LogError(object message) { Engine.Log(message); }
 	}
 
 	public static class Resources
@@ -82,19 +77,11 @@ namespace UnityEngine
 	public struct Touch
 	{
 		public Vector2 position;
-		public int fingerId;
 	}
 
 	public static class Input
 	{
 		public static Touch[] touches { get; internal set; } = new Touch[0];
-		public static int touchCount { get { return touches.Length; } }
-		public static Touch GetTouch(int index) { return touches[index]; }
-	}
-
-	public static class Screen
-	{
-		public static int width = 1280, height = 720;
 	}
 
 	public static class GUI
@@ -110,19 +97,16 @@ namespace UnityEngine
 	{
 		internal List<KeyValuePair<string, string>> fields = new List<KeyValuePair<string, string>>();
 		public void AddField(string fieldName, string value) { fields.Add(new KeyValuePair<string, string>(fieldName, value)); }
-		public void AddField(string fieldName, int i) { AddField(fieldName, i.ToString(CultureInfo.InvariantCulture)); }
 	}
 
-	public class WWW : IDisposable
+	public class WWW
 	{
 		static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
 		readonly Task<string> request;
-		public string url { get; private set; }
 
 		public WWW(string url) : this(url, null) { }
 		public WWW(string url, WWWForm form)
 		{
-			this.url = url;
 			request = form == null ? client.GetStringAsync(url)
 				: client.PostAsync(url, new FormUrlEncodedContent(form.fields)).ContinueWith(t =>
 				{
@@ -135,6 +119,5 @@ namespace UnityEngine
 		public bool isDone { get { try { request.Wait(TimeSpan.FromSeconds(10)); } catch (AggregateException) { } return request.IsCompleted; } }
 		public string text { get { return isDone && request.Status == TaskStatus.RanToCompletion ? request.Result : ""; } }
 		public string error { get { return isDone && request.IsFaulted ? request.Exception.InnerException.Message : null; } }
-		public void Dispose() { }
 	}
 }
