@@ -50,6 +50,7 @@ public abstract class Play : IDisposable
 
 	public void Dispose()
 	{
+		foreach (string e in Engine.Errors) console.WriteLine("ENGINE ERROR in " + GetType().Name + ": " + e);
 		Engine.Reset();
 		Console.SetOut(console);
 		try { Directory.Delete(Dir, true); } catch (IOException) { }
