@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Reflection;
 using UnityEngine;
 
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
@@ -42,10 +41,6 @@ public abstract class Play : IDisposable
 	}
 	protected GameObject Find(string path) { return Engine.Find(path); }
 	protected T Get<T>(string path) { return Engine.Find(path).GetComponent<T>(); }
-	protected static object Field(object target, string name)
-	{
-		return target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(target);
-	}
 	protected string Printed { get { return Out.ToString(); } }
 
 	public void Dispose()
