@@ -54,8 +54,10 @@ public static class Host
 		if (a.Length == 0 || a[0].StartsWith("#")) return;
 		Console.WriteLine("> " + line.Trim());
 		GameObject go = a.Length > 1 && new[] { "click", "call", "hit", "crash", "show" }.Contains(a[0]) ? Obj(a[1]) : null;
-		// Physics reaches active objects only.
-		if (go != null && (a[0] == "hit" || a[0] == "crash") && !go.activeInHierarchy) { Console.WriteLine(a[1] + " is not active"); return; }
+		// NGUI's clicks and the physics reach active objects only.
+		if (go != null && (a[0] == "hit" || a[0] == "crash" || a[0] == "click") && !go.activeInHierarchy) { Console.WriteLine(a[1] + " is not active"); return; }
+		GameObject other = (a[0] == "hit" || a[0] == "crash") && go != null && a.Length > 2 ? Obj(a[2]) : null;
+		if (other != null && !other.activeInHierarchy) { Console.WriteLine(a[2] + " is not active"); return; }
 		try
 		{
 			switch (a[0])
@@ -69,8 +71,8 @@ public static class Host
 				case "tilt": CrossPlatformInputManager.SetAxis("Horizontal", F(a[1])); CrossPlatformInputManager.SetAxis("Vertical", F(a[2])); break;
 				case "touch": Engine.SetTouches(new Vector2(F(a[1]), F(a[2]))); break;
 				case "untouch": Engine.SetTouches(); break;
-				case "hit": if (go != null && Obj(a[2]) != null) go.SendMessage("OnTriggerEnter", Obj(a[2]).GetComponent<Collider>()); break;
-				case "crash": if (go != null && Obj(a[2]) != null) go.SendMessage("OnCollisionEnter", new Collision(Obj(a[2]))); break;
+				case "hit": if (other != null) go.SendMessage("OnTriggerEnter", other.GetComponent<Collider>()); break;
+				case "crash": if (other != null) go.SendMessage("OnCollisionEnter", new Collision(other)); break;
 				case "answer": MobileNativeDialog.Answer((MNDialogResult)Enum.Parse(typeof(MNDialogResult), a[1], true)); break;
 				case "show": if (go != null) Show(go); break;
 				case "prefs": foreach (var kv in PlayerPrefs.All) Console.WriteLine("  " + kv.Key + " = " + Format(kv.Value)); break;

@@ -188,7 +188,7 @@ public static class Scenes
 	{
 		return new StoryDTO
 		{
-			MapNumber = map, LevelNumber = level, XP = 100 * (level + 1), Coins = 200 * (level + 1), PercentageWonIfLost = 25,
+			MapNumber = map, LevelNumber = level, XP = 100 * (level + 1), Coins = 100 / 2 * enemies, PercentageWonIfLost = 25,
 			AmountOfEnemies = enemies, EnemyPrefab = enemy, EnemyStats = Stats(40, 100, 5, 0.5f), IsSurvivalMode = survival,
 		};
 	}

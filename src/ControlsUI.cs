@@ -4,6 +4,7 @@ public class ControlsUI : MonoBehaviour {
 
 	public TouchScreenVal BrakeButton;
 	public TouchScreenVal ShootButton;
+	private bool _braking;
 
 	// Use this for initialization
 	void Start () 
@@ -13,12 +14,10 @@ public class ControlsUI : MonoBehaviour {
 	// Update is called once per frame
 	void Update () 
 	{
-		// Brake state is sent every frame, so letting go sends false on the next frame.
-		if (BrakeButton.OnTouchPress()) {
-			GameEvents.BrakePressed(true);
-		}
-		else {
-			GameEvents.BrakePressed(false);
+		// Brake state is sent when it changes: true when touched, false when let go.
+		if (BrakeButton.OnTouchPress() != _braking) {
+			_braking = !_braking;
+			GameEvents.BrakePressed(_braking);
 		}
 		
 		if (ShootButton.OnTouchPress()) {

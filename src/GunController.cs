@@ -20,6 +20,7 @@ public class GunController : MonoBehaviour
 
     public F3DMissileLauncher _launcher;
     private bool _shooting;
+    private bool _shootEvent;
     private Transform _target;
 
     void Start()
@@ -39,7 +40,7 @@ public class GunController : MonoBehaviour
         {
             // Heat is a countdown: _currentHeatTime starts at GunHeatTime and drains while firing;
             // below zero the gun locks into cooldown.
-            if (_shooting && _canShoot)
+            if ((_shooting || _shootEvent) && _canShoot)
             {
                 _currentHeatTime -= Time.deltaTime;
                 Shoot();
@@ -57,6 +58,7 @@ public class GunController : MonoBehaviour
             }
             // Reported heat is the amount used up, 0 when cool and GunHeatTime when overheated.
             GameEvents.MachineGunHeat(GunHeatTime - _currentHeatTime);
+            _shootEvent = false;
         }
         else
         {
@@ -112,8 +114,8 @@ public class GunController : MonoBehaviour
             {
                 Amount--;
                 rateTime = Time.time;
-                F3DPool.instance.Spawn(Bullet.transform, LeftGun.transform.position, LeftGun.transform.rotation, transform);
-                F3DPool.instance.Spawn(Bullet.transform, RightGun.transform.position, RightGun.transform.rotation, transform);
+                F3DPool.instance.Spawn(Bullet.transform, LeftGun.transform.position, LeftGun.transform.rotation, transform).GetComponent<Bullet>().Damage = Bullet.GetComponent<Bullet>().Damage;
+                F3DPool.instance.Spawn(Bullet.transform, RightGun.transform.position, RightGun.transform.rotation, transform).GetComponent<Bullet>().Damage = Bullet.GetComponent<Bullet>().Damage;
                 if (IsUser) GameEvents.AmmoChanged(Amount);
             }
         }
@@ -142,8 +144,14 @@ public class GunController : MonoBehaviour
             Midelio.BFEventsTouchInput.OnClick += ButtonClicked;
             GameEvents.OnTargetLocked += TargetLocked;
             GameEvents.OnTargetUnlocked += TargetUnlocked;
-            GameEvents.OnShoot += Shoot;
+            GameEvents.OnShoot += ShootEvent;
         }
+    }
+
+    // The shoot event fires on the next Update, through the same heat and cooldown as a held SHOOT key.
+    void ShootEvent()
+    {
+        _shootEvent = true;
     }
 
     void ButtonReleased(Midelio.TouchInput ti)
@@ -175,7 +183,7 @@ public class GunController : MonoBehaviour
             Midelio.BFEventsTouchInput.OnClick -= ButtonClicked;
             GameEvents.OnTargetLocked -= TargetLocked;
             GameEvents.OnTargetUnlocked -= TargetUnlocked;
-            GameEvents.OnShoot -= Shoot;
+            GameEvents.OnShoot -= ShootEvent;
         }
     }
 

@@ -495,6 +495,7 @@ public class ShopController : Singleton<ShopController>
         else
         {
             partialName = allPlanes[randomIndex];
+            PlayerPrefs.SetInt(partialName + "_0", 1);
         }
 
         // If no name matches, realIndex stays 0.
@@ -505,15 +506,13 @@ public class ShopController : Singleton<ShopController>
                 realIndex = i;
             }
         }
+        // Ownership is written before the display calls, so they show the item as owned.
+        PlayerPrefs.SetInt(allPlanes[randomIndex], 1);
         ChangePlane(realIndex, 0);
         if (subindex != string.Empty)
         {
             ChangeSkin(subindex);
         }
-        // Ownership is written only after the display calls, so the lock shown by ChangePlane is
-        // hidden explicitly here.
-        Lock.SetActive(false);
-        PlayerPrefs.SetInt(allPlanes[randomIndex], 1);
     }
 
 
@@ -891,15 +890,14 @@ public class ShopController : Singleton<ShopController>
     void ItemPurchaseSucceed(UM_PurchaseResult item)
     {
         Debug.Log("Callback 1");
-        // Kept for ProcessBought, which runs only after server validation answers.
-        _result = item;
         if (item.isSuccess)
         {
             // Only the Google receipt JSON and signature are sent for validation.
             string data = item.Google_PurchaseInfo.originalJson;
             string sig = item.Google_PurchaseInfo.signature;
   
-            Singleton<ApiController>.Instance.ValidateIAP(data, sig, BoughtCallback);
+            // Each answer grants its own purchase: _result is set for ProcessBought when it arrives.
+            Singleton<ApiController>.Instance.ValidateIAP(data, sig, answer => { _result = item; BoughtCallback(answer); });
         }
     }
 
@@ -922,6 +920,7 @@ public class ShopController : Singleton<ShopController>
         Singleton<ApiController>.Instance.SendBoughtToBigfoot(_result.product.id, _result.product.ActualPriceValue);
         
         string id = _result.product.id;
+        PlayerPrefs.SetInt("BoughtSomething", 1);
         // Every product id is flagged as 1. For planes and skins that flag is the ownership key.
         PlayerPrefs.SetInt(id, 1);
         // Coin packs are tested first, because their ids also contain '_' and would otherwise be

@@ -30,7 +30,7 @@ public class StoryLevelButton : MonoBehaviour {
     {
         var shopController = Singleton<ShopController>.Instance;
         
-        var currentPlane = shopController._currentPlane;
+        var currentPlane = shopController.Planes[PlayerPrefs.GetInt("LastValidPlane", 0)];
 
         // This assigns the plane's own Stats object, so the weapon writes below land on it too.
         StoryDto.Stats = currentPlane.Stats;

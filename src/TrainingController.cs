@@ -54,8 +54,8 @@ using UnityEngine.UI;
 		    }
 
 		    /// <summary>
-		    /// Ticks once per second from takeoff. The loss check runs after the wait, so the loss
-		    /// comes one second after the fuel fraction reaches zero.
+		    /// Ticks once per second from takeoff until the win or the loss. The loss check runs after
+		    /// the wait, so the loss comes one second after the fuel fraction reaches zero.
 		    /// </summary>
 		    IEnumerator DecreaseFuel()
 		    {
@@ -66,11 +66,13 @@ using UnityEngine.UI;
 		            // fuel, after 15 seconds it is 45/60 = 0.75.
 		            CurrentFuelAmount = (_secondsOfFuel - _secondsFlying) / _secondsOfFuel;
 		            yield return new WaitForSeconds(1.0f);
+		            if (_score >= _scoreToWin) yield break;
 
 		            if (CurrentFuelAmount <= 0.0f)
 		            {
 		                GameEvents.GameLost(_levelDto);
                         PlaneController.Immobilize();
+                        yield break;
                     }
 		        }
 		    }

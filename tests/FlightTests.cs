@@ -59,6 +59,7 @@ public class FlightTests : Play
 	public void EmptyGunFallsBackToTheDefault()
 	{
 		File.WriteAllText(Dir + "/ug.dat", "[{\"Name\":\"Default\",\"Damage\":10,\"FireRate\":0.16,\"Amount\":2147483647},{\"Name\":\"Vulcan\",\"Damage\":20,\"FireRate\":0.1,\"Amount\":2}]");
+		File.WriteAllText(Dir + "/um.dat", "[{\"Name\":\"Rocket\",\"Damage\":50,\"Amount\":2147483647}]");
 		PlayerPrefs.SetInt("currentGun", 1);
 		Mission();
 		GunController gun = Get<GunController>(Plane);
@@ -66,8 +67,10 @@ public class FlightTests : Play
 		Assert.Equal(0, PlayerPrefs.GetInt("currentGun", -1));
 		Assert.Equal(0.16f, gun.FireRate);
 		Assert.Equal(10, gun.Bullet.GetComponent<Bullet>().Damage);
-		Do("press SHOOT", "wait 0.3");
+		// The pool hands back the copies fired at 20; they hit for 10 now.
+		Do("wait 2.1", "press SHOOT", "wait 0.3");
 		Assert.Equal("-", Get<InGameUIController>("Hud").AmmoLeft);
+		Assert.All(Engine.FindAll("Bullet(Clone)"), b => Assert.Equal(10, b.GetComponent<Bullet>().Damage));
 	}
 
 	[Fact]
@@ -123,18 +126,28 @@ public class FlightTests : Play
 	}
 
 	[Fact]
-	public void OnScreenButtonsShootAndBrake()
+	public void OnScreenButtonsShootThroughTheHeatAndBrakeWhileHeld()
 	{
 		Mission();
-		Do("wait 3.1", "touch 1100 100", "wait 0.2");
+		Do("wait 3.1", "touch 1100 100", "wait 1");
 		Assert.NotEmpty(Engine.FindAll("Bullet(Clone)"));
-		Do("touch 100 100", "wait 0.1");
-		Assert.True(Get<AeroplaneController>(Plane).AirBrakes);
+		InGameUIController hud = Get<InGameUIController>("Hud");
+		Assert.InRange(hud.MachineHeat, 0.2f, 0.3f);
+		Do("wait 3.1");
+		Assert.Equal(1f, hud.MachineGunIsOnCdwn);
+		int fired = Engine.FindAll("Bullet(Clone)").Length;
+		Do("wait 1");
+		Assert.True(Engine.FindAll("Bullet(Clone)").Length < fired);
+		AeroplaneController plane = Get<AeroplaneController>(Plane);
+		Do("touch 100 100", "wait 0.5");
+		Assert.True(plane.AirBrakes);
 		Do("untouch", "wait 0.1");
-		Assert.False(Get<AeroplaneController>(Plane).AirBrakes);
-		Do("call BrakeButton Press", "wait 0.02");
-		Assert.True(Get<AeroplaneController>(Plane).AirBrakes);
-		Do("wait 2.5", "click ShootButton");
-		Assert.NotEmpty(Engine.FindAll("Bullet(Clone)"));
+		Assert.False(plane.AirBrakes);
+		Do("press BREAK", "wait 0.5");
+		Assert.True(plane.AirBrakes);
+		Do("release BREAK", "call BrakeButton Press", "wait 0.5");
+		Assert.True(plane.AirBrakes);
+		Do("wait 3.5", "click ShootButton", "wait 0.02");
+		Assert.Equal(2, Engine.FindAll("Bullet(Clone)").Length);
 	}
 }

@@ -24,6 +24,8 @@ public class MenuTests : Play
 		Assert.Equal("You need to have Captain (5) to access this region", maps.LockedText);
 		Assert.False(Find("Mission0_0").activeSelf);
 		Assert.False(Find("Mission1_0").activeSelf);
+		Do("click Mission1_0", "wait 0.1");
+		Assert.Equal("Menu", Application.loadedLevelName);
 		Do("call Maps NextMap", "call Maps PreviousMap");
 		Assert.Equal("COAST", maps.Title);
 		Assert.False(Find("Overlay").activeSelf);

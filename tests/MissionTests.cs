@@ -12,9 +12,10 @@ public class MissionTests : Play
 	{
 		Start("Menu");
 		StoryLevelButton button = Get<StoryLevelButton>("Mission0_0");
-		Assert.Equal("200", button.CoinsForWinning);
+		Assert.Equal("100", button.CoinsForWinning);
 		Assert.Equal("100", button.XpForWinning);
-		Do("click Mission0_0", "wait 0.1");
+		// A locked Falcon on show: the Hawk flies with its own stats.
+		Do("call Shop NextPlane", "click Mission0_0", "wait 0.1");
 		Assert.Equal("Level", Application.loadedLevelName);
 		Assert.Equal(60, Get<AeroplaneController>(Plane).maxEnginePower);
 		F3DMissileLauncher launcher = Get<F3DMissileLauncher>(Plane);
@@ -113,6 +114,7 @@ public class MissionTests : Play
 		Assert.True(Find("LostPanel").activeSelf);
 		Assert.Null(Find("LostPanel/TryAgain"));
 
+		File.Delete(Dir + "/utm.dat");
 		Mission("Timed0");
 		ShootDownEnemy();
 		ShootDownEnemy();
@@ -131,6 +133,7 @@ public class MissionTests : Play
 		Mission();
 		InGameUIController hud = Get<InGameUIController>("Hud");
 		Assert.Equal("40", hud.AmmoLeft);
+		Assert.Equal("3", hud.MissilesLeft);
 		Do("press SHOOT", "wait 0.5", "release SHOOT", "tap MISSILE", "wait 0.1");
 		int ammo = int.Parse(hud.AmmoLeft);
 		Assert.InRange(ammo, 34, 37);
@@ -155,6 +158,7 @@ public class MissionTests : Play
 	public void FlowButtonsPlayAgainPauseAndGoToMenu()
 	{
 		Mission();
+		Assert.Equal("-", Get<InGameUIController>("Hud").MissilesLeft);
 		Do("click PauseButton", "wait 1");
 		Assert.Equal(0f, Time.timeScale);
 		float t = Time.time;
@@ -166,6 +170,7 @@ public class MissionTests : Play
 		Assert.Equal("Level", Application.loadedLevelName);
 		Assert.NotNull(Find(Plane));
 		Assert.Equal(2, Engine.FindAll("EnemyPlane(Clone)").Length);
+		Assert.Equal(int.MaxValue, Get<F3DMissileLauncher>(Plane).amount);
 		Do("crash " + Plane + " Spawn0", "wait 3.1", "click LostMenu", "wait 0.1");
 		Assert.Equal("Menu", Application.loadedLevelName);
 	}

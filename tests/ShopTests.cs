@@ -41,7 +41,7 @@ public class ShopTests : Play
 		Start("Menu");
 		Do("call Shop NextPlane", "call Shop NextPlane", "call Shop BuyCurrent", "wait 0.1");
 		Assert.Contains("[purchases] purchase Eagle: not paid", Printed);
-		Assert.Equal(0, PlayerPrefs.GetInt("Eagle"));
+		Assert.Equal(0, PlayerPrefs.GetInt("Hawk_1"));
 		Do("call Shop ShowMachineGuns", "call Shop NextPlane", "call Shop BuyMachineGun");
 		Assert.Equal(0, Shop.Guns[1].Amount);
 		Do("call Shop ShowMachineGuns", "call Shop PreviousPlane", "call Shop ChangeSkin 1");
@@ -53,10 +53,14 @@ public class ShopTests : Play
 	public void RandomRewardGivesAnUnownedPlaneOrSkin()
 	{
 		Start("Menu");
-		for (int i = 0; i < 5; i++) Do("call Shop GiveRandomReward");
+		for (int i = 0; i < 5; i++)
+		{
+			Do("call Shop GiveRandomReward");
+			Assert.False(Find("BuyButton").activeSelf || Find("BuyButtonSkin").activeSelf || Find("Lock").activeSelf);
+		}
 		int owned = 0;
-		foreach (string key in new[] { "Hawk_1", "Falcon", "Falcon_1", "Eagle", "Eagle_1" }) owned += PlayerPrefs.GetInt(key);
-		Assert.Equal(5, owned);
+		foreach (string key in new[] { "Hawk_1", "Falcon", "Falcon_0", "Falcon_1", "Eagle", "Eagle_0", "Eagle_1" }) owned += PlayerPrefs.GetInt(key);
+		Assert.Equal(7, owned);
 	}
 
 	[Fact]
@@ -107,6 +111,9 @@ public class ShopTests : Play
 		Do("call Shop BuyCurrentCoinPack", "wait 0.1");
 		Assert.Equal("4,500", Get<InventoryController>("Inventory").Coins);
 		Assert.Contains("[server] bought coin_pack_2 3.99", Printed);
+		Out.GetStringBuilder().Clear();
+		Start("Menu");
+		Assert.DoesNotContain("shown at LowerCenter", Printed);
 	}
 
 	[Fact]
@@ -129,14 +136,18 @@ public class ShopTests : Play
 	}
 
 	[Fact]
-	public void RestoreGrantsEarlierPurchases()
+	public void RestoreGrantsEachEarlierPurchase()
 	{
 		Start("Menu");
-		SA_Singleton<UM_InAppPurchaseManager>.instance.MarkPaidForTest("Falcon");
+		foreach (string id in new[] { "Falcon", "Falcon_1", "Hawk_1" }) SA_Singleton<UM_InAppPurchaseManager>.instance.MarkPaidForTest(id);
 		Host.Server.MarkPaidForTest("Falcon");
-		Do("click Restore", "wait 0.1");
+		Host.Server.MarkPaidForTest("Falcon_1");
+		Do("click Restore", "wait 0.2");
 		Assert.Equal(1, PlayerPrefs.GetInt("Falcon"));
 		Assert.Equal(1, PlayerPrefs.GetInt("Falcon_0"));
+		Assert.Equal(1, PlayerPrefs.GetInt("Falcon_1"));
+		Assert.Equal(0, PlayerPrefs.GetInt("Hawk_1"));
+		Assert.DoesNotContain("[server] bought Hawk_1", Printed);
 	}
 
 	[Fact]

@@ -63,6 +63,8 @@ public class TutorialTrainingTests : Play
 		Do("hit Ring2 " + Plane, "hit Ring3 " + Plane);
 		GameEvents.OnGameWon -= onWon;
 		Assert.IsType<TrainingLevelDTO>(won);
+		Do("wait 25");
+		Assert.False(Get<UnitySampleAssets.Vehicles.Aeroplane.AeroplaneController>(Plane).Immobilized);
 	}
 
 	[Fact]
@@ -74,12 +76,12 @@ public class TutorialTrainingTests : Play
 		Assert.Equal(1f, training.CurrentFuelAmount);
 		Do("wait 5.6");
 		Assert.Equal(0.7f, training.CurrentFuelAmount, 3);
-		MissionDTO lost = null;
-		System.Action<MissionDTO> onLost = dto => lost = dto;
+		int lost = 0;
+		System.Action<MissionDTO> onLost = dto => lost++;
 		GameEvents.OnGameLost += onLost;
-		Do("wait 15");
+		Do("wait 18");
 		GameEvents.OnGameLost -= onLost;
-		Assert.NotNull(lost);
+		Assert.Equal(1, lost);
 		Assert.True(Get<UnitySampleAssets.Vehicles.Aeroplane.AeroplaneController>(Plane).Immobilized);
 	}
 }

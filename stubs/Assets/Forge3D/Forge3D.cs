@@ -117,6 +117,7 @@ public class F3DMissileLauncher : MonoBehaviour
 		missileType = type;
 		this.damage = damage;
 		this.amount = amount;
+		GameEvents.RocketLaunched(amount);
 	}
 
 	public void LaunchMissile(Transform target)
