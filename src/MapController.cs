@@ -82,18 +82,22 @@ public class MapController : MonoBehaviour
 		}
 		else
 		{
-			// Opens the first map whose Level is below the stored level. If none matches, no map
-			// is opened and counter ends at Maps.Length.
+			// Maps run in ascending Level. Counts those the stored level reaches, then opens the
+			// last of them, the highest unlocked map, whose index is also the highest for timed
+			// missions.
 			foreach (Map map in Maps)
 			{
-				if (currentLevel > map.Level)
+				if (currentLevel < map.Level)
 				{
-					ChangeMap(counter);
 					break;
 				}
 				
 				counter++;
 			}
+			
+			counter--;
+			_maxUnlockedIndex = counter;
+			ChangeMap(counter);
 		}
 		
 		_maxUnlockedIndex = counter;

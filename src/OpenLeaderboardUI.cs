@@ -11,6 +11,8 @@ public class OpenLeaderboardUI : MonoBehaviour {
         else
         {
             // If not connected, connect first and show leaderboards once the player connects.
+            // Added once however often the button is clicked before the player connects.
+            UM_GameServiceManager.OnPlayerConnected -= OnPlayerConnected;
             UM_GameServiceManager.OnPlayerConnected += OnPlayerConnected;
             UM_GameServiceManager.instance.Connect();
         }
@@ -18,6 +20,7 @@ public class OpenLeaderboardUI : MonoBehaviour {
 
     private void OnPlayerConnected()
     {
+        UM_GameServiceManager.OnPlayerConnected -= OnPlayerConnected;
         // Check the state again before showing leaderboards.
         if (UM_GameServiceManager.instance.ConnectionSate == UM_ConnectionState.CONNECTED)
         {
@@ -25,4 +28,8 @@ public class OpenLeaderboardUI : MonoBehaviour {
         }    
     }
 
+    void OnDestroy()
+    {
+        UM_GameServiceManager.OnPlayerConnected -= OnPlayerConnected;
+    }
 }

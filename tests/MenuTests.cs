@@ -29,6 +29,20 @@ public class MenuTests : Play
 		Do("call Maps NextMap", "call Maps PreviousMap");
 		Assert.Equal("COAST", maps.Title);
 		Assert.False(Find("Overlay").activeSelf);
+		// A player at map 1's level starts on it, and new timed missions land on either map.
+		PlayerPrefs.SetInt("UL_CurrentLevel", 5);
+		Start("Menu");
+		Assert.Equal("DESERT", Get<MapController>("Maps").Title);
+		Assert.True(Find("Mission1_0").activeSelf);
+		bool[] landed = new bool[2];
+		for (int seed = 0; seed < 8; seed++)
+		{
+			Serializer.SaveSerializableObjectToFile(new TimedMissions { Date = DateTime.Now.AddHours(-40), MissionNumber = 1 }, Dir + "/utm.dat");
+			UnityEngine.Random.seed = seed;
+			Start("Menu");
+			landed[Serializer.LoadSerializableObjectFromFile<TimedMissions>(Dir + "/utm.dat").MapIndex] = true;
+		}
+		Assert.Equal(new[] { true, true }, landed);
 	}
 
 	[Fact]
@@ -127,6 +141,13 @@ public class MenuTests : Play
 		Assert.Contains("[games] achievements shown", Printed);
 		Do("click Leaderboard");
 		Assert.Contains("[games] leaderboards shown", Printed);
+		// A later sign-in from the other button opens no screen left over from an earlier one.
+		Start("Menu");
+		Do("click Leaderboard");
+		Start("Menu");
+		Do("click Achievements");
+		Assert.Equal(3, Printed.Split("[games] achievements shown").Length);
+		Assert.Equal(3, Printed.Split("[games] leaderboards shown").Length);
 	}
 
 	[Fact]
