@@ -209,7 +209,7 @@ public static class Scenes
 		Add<InventoryController>("Inventory");
 		Add<Shop>("Services");
 		Add<ApiController>("Api").ServerUrl = serverUrl;
-		UM_InAppPurchaseManager iap = SA_Singleton<UM_InAppPurchaseManager>.instance;
+		UM_InAppPurchaseManager iap = UM_InAppPurchaseManager.instance;
 		if (iap.InAppProducts.Count == 0)
 		{
 			for (int i = 1; i <= 4; i++) iap.InAppProducts.Add(new UM_InAppProduct { id = "coin_pack_" + i, LocalizedPrice = "$" + (i * 2 - 1) + ".99", ActualPriceValue = i * 2 - 0.01f });

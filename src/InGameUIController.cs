@@ -350,8 +350,8 @@ public class InGameUIController : MonoBehaviour {
 		int totalKills = PlayerPrefs.GetInt("Kills", 0);
 		PlayerPrefs.SetInt("Kills", totalKills + 1);
 		
-		if (SA_Singleton<UM_GameServiceManager>.instance.ConnectionSate == UM_ConnectionState.CONNECTED) {
-			SA_Singleton<UM_GameServiceManager>.Instance.SubmitScore("warfighter_topkills", totalKills + 1);
+		if (UM_GameServiceManager.instance.ConnectionSate == UM_ConnectionState.CONNECTED) {
+			UM_GameServiceManager.Instance.SubmitScore("warfighter_topkills", totalKills + 1);
 		}
 	}
 }

@@ -86,7 +86,7 @@ public class PlayerPlane : MonoBehaviour
         Destroy(this.gameObject);
         if (Application.loadedLevelName == "Tutorial")
         {
-            Midelio.Singleton<GeneralEventSystem>.Instance.StartCoroutine(ReloadTutorial());
+            GeneralEventSystem.Instance.StartCoroutine(ReloadTutorial());
         }
     }
 

@@ -6,7 +6,7 @@ public class RestoreOnClick : MonoBehaviour {
 	void OnClick()
 	{
 		// Restores earlier store purchases when NGUI reports a click here.
-		Singleton<Store>.Instance.RestoreTransactions();
+		Store.Instance.RestoreTransactions();
 	}
 
 }

@@ -19,7 +19,7 @@ public class Shop : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		//enabling databases and services for apple
-		SA_Singleton<UM_InAppPurchaseManager>.instance.Init();
+		UM_InAppPurchaseManager.instance.Init();
 		AN_SoomlaGrow.Init();
 
 		OneSignal.Init("YOUR_ONESIGNAL_APP_ID", "YOUR_GOOGLE_PROJECT_NUMBER", HandleNotification);

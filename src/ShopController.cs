@@ -362,7 +362,7 @@ public class ShopController : Singleton<ShopController>
             // Store ids are 1-based while the browsing index is 0-based, so index 0 maps to
             // "coin_pack_1".
             int realIndex = _currentCoinsIndex+1;
-            var product = SA_Singleton<UM_InAppPurchaseManager>.Instance.GetProductById("coin_pack_" + realIndex);
+            var product = UM_InAppPurchaseManager.Instance.GetProductById("coin_pack_" + realIndex);
             return product.LocalizedPrice;
         }
     }
@@ -419,7 +419,7 @@ public class ShopController : Singleton<ShopController>
     public override void Awake()
     {
         base.Awake();
-        _inventory = Singleton<InventoryController>.Instance;
+        _inventory = InventoryController.Instance;
       
         // Returns time to normal speed whatever scale the previous scene left.
         Time.timeScale = 1f;
@@ -883,7 +883,7 @@ public class ShopController : Singleton<ShopController>
         else
         {
             // With too few coins, the plane's Name is used as the store product id.
-            SA_Singleton<UM_InAppPurchaseManager>.instance.Purchase(_currentPlane.Name);
+            UM_InAppPurchaseManager.instance.Purchase(_currentPlane.Name);
         }
     }
 
@@ -897,7 +897,7 @@ public class ShopController : Singleton<ShopController>
             string sig = item.Google_PurchaseInfo.signature;
   
             // Each answer grants its own purchase: _result is set for ProcessBought when it arrives.
-            Singleton<ApiController>.Instance.ValidateIAP(data, sig, answer => { _result = item; BoughtCallback(answer); });
+            ApiController.Instance.ValidateIAP(data, sig, answer => { _result = item; BoughtCallback(answer); });
         }
     }
 
@@ -917,7 +917,7 @@ public class ShopController : Singleton<ShopController>
     void ProcessBought()
     {
         Debug.Log("Callback 4");
-        Singleton<ApiController>.Instance.SendBoughtToBigfoot(_result.product.id, _result.product.ActualPriceValue);
+        ApiController.Instance.SendBoughtToBigfoot(_result.product.id, _result.product.ActualPriceValue);
         
         string id = _result.product.id;
         PlayerPrefs.SetInt("BoughtSomething", 1);
@@ -1000,7 +1000,7 @@ public class ShopController : Singleton<ShopController>
     public void BuyCurrentCoinPack()
     {
         int realIndex = _currentCoinsIndex + 1;
-        SA_Singleton<UM_InAppPurchaseManager>.instance.Purchase("coin_pack_"+ realIndex);
+        UM_InAppPurchaseManager.instance.Purchase("coin_pack_"+ realIndex);
     }
     public void BuySkin()
     {
@@ -1032,7 +1032,7 @@ public class ShopController : Singleton<ShopController>
         else
         {
             // With too few coins, Name + "_" + skinIndex is used as the store product id.
-            SA_Singleton<UM_InAppPurchaseManager>.instance.Purchase(_currentPlane.Name + "_" + _currentSkinIndex);
+            UM_InAppPurchaseManager.instance.Purchase(_currentPlane.Name + "_" + _currentSkinIndex);
         }
     }
 
@@ -1042,12 +1042,12 @@ public class ShopController : Singleton<ShopController>
         // Only runs while signed in to the game service. The local flag is then set, so each
         // achievement is unlocked once. When offline nothing is recorded, and a later call can
         // still unlock it.
-        if (SA_Singleton<UM_GameServiceManager>.instance.ConnectionSate == UM_ConnectionState.CONNECTED)
+        if (UM_GameServiceManager.instance.ConnectionSate == UM_ConnectionState.CONNECTED)
         {
             var achievName = "Achiev" + key;
             if (PlayerPrefs.GetInt(achievName, 0) == 0)
             {
-                SA_Singleton<UM_GameServiceManager>.instance.UnlockAchievement(achievName);
+                UM_GameServiceManager.instance.UnlockAchievement(achievName);
                 PlayerPrefs.SetInt(achievName, 1);
             }
         }

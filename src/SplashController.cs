@@ -33,11 +33,11 @@ public class SplashController : MonoBehaviour
         // goes to the menu.
         if (PlayerPrefs.GetInt("TutorialShow", 0) == 0)
         {
-            Midelio.Singleton<GeneralEventSystem>.Instance.LoadLevel("Tutorial");
+            GeneralEventSystem.Instance.LoadLevel("Tutorial");
         }
         else
         {
-            Midelio.Singleton<GeneralEventSystem>.Instance.LoadLevel("Menu");
+            GeneralEventSystem.Instance.LoadLevel("Menu");
         }
     }
 }

@@ -8,6 +8,6 @@ public class Store : Singleton<Store>
 {
     public void RestoreTransactions()
     {
-        SA_Singleton<UM_InAppPurchaseManager>.instance.RestorePurchases();
+        UM_InAppPurchaseManager.instance.RestorePurchases();
     }
 }

@@ -28,7 +28,7 @@ public class StoryLevelButton : MonoBehaviour {
     /// </summary>
     private void OnClick()
     {
-        var shopController = Singleton<ShopController>.Instance;
+        var shopController = ShopController.Instance;
         
         var currentPlane = shopController.Planes[PlayerPrefs.GetInt("LastValidPlane", 0)];
 
@@ -44,7 +44,7 @@ public class StoryLevelButton : MonoBehaviour {
         StoryDto.Stats.FireRate = shopController._currentGun.FireRate;
         
         // The level load is requested before the counters below are written and reported.
-        Singleton<GeneralEventSystem>.Instance.LoadLevelWithConfig(SceneToLoad, StoryDto);
+        GeneralEventSystem.Instance.LoadLevelWithConfig(SceneToLoad, StoryDto);
 
         // GA
         PlayerPrefs.SetString("LastPlayedLevel", string.Format("{0}:{1}", StoryDto.MapNumber, StoryDto.LevelNumber));

@@ -11,7 +11,7 @@ public class TrainingLevelButton : MonoBehaviour {
     /// </summary>
     private void OnClick()
     {
-        Singleton<GeneralEventSystem>.Instance.LoadLevelWithConfig(SceneToLoad, TrainingDto);
+        GeneralEventSystem.Instance.LoadLevelWithConfig(SceneToLoad, TrainingDto);
     }
 
 }

@@ -57,7 +57,7 @@ public class MenuTests : Play
 		Do("answer RATED");
 		Assert.Contains("[mail] to feedback@game-studio.example", Printed);
 		Assert.Equal(0, PlayerPrefs.GetInt("ShowRatePopup", 1));
-		SA_Singleton<UM_GameServiceManager>.instance.Connect();
+		UM_GameServiceManager.instance.Connect();
 		Do("call Maps NextMap", "call Maps PreviousMap");
 		Assert.Contains("[games] achievement AchievMap0 unlocked", Printed);
 	}

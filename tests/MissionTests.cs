@@ -145,7 +145,7 @@ public class MissionTests : Play
 		Assert.Equal(0.5f, PlayerPrefs.GetFloat("Sensitivity"));
 		Assert.Equal(0.5f, Get<AeroplaneUserControl2Axis>(Plane).maxRollAngle);
 
-		SA_Singleton<UM_GameServiceManager>.instance.Connect();
+		UM_GameServiceManager.instance.Connect();
 		Do("call EnemyPlane(Clone) KillEnemy", "wait 0.02");
 		Assert.Equal(1, PlayerPrefs.GetInt("Kills"));
 		Assert.Contains("[games] score 1 submitted to warfighter_topkills", Printed);

@@ -20,7 +20,7 @@ public class ShopTests : Play
 		Assert.Equal(0.5f, Shop.Damage);
 		Assert.True(Find("Lock").activeSelf);
 		Assert.NotNull(Find("Falcon_0_Model(Clone)"));
-		SA_Singleton<UM_GameServiceManager>.instance.Connect();
+		UM_GameServiceManager.instance.Connect();
 		Do("call Shop BuyCurrent");
 		Assert.Equal(1, PlayerPrefs.GetInt("Falcon"));
 		Assert.Equal(1, PlayerPrefs.GetInt("LastValidPlane"));
@@ -104,7 +104,7 @@ public class ShopTests : Play
 		Assert.Equal("$3.99", Shop.ShowingCoinPrice);
 		Do("call Shop BuyCurrentCoinPack", "wait 0.1");
 		Assert.Equal("0", Get<InventoryController>("Inventory").Coins);
-		SA_Singleton<UM_InAppPurchaseManager>.instance.MarkPaidForTest("coin_pack_2");
+		UM_InAppPurchaseManager.instance.MarkPaidForTest("coin_pack_2");
 		Do("call Shop BuyCurrentCoinPack", "wait 0.1");
 		Assert.Equal("0", Get<InventoryController>("Inventory").Coins);
 		Host.Server.MarkPaidForTest("coin_pack_2");
@@ -120,8 +120,8 @@ public class ShopTests : Play
 	public void PaidPlaneAndSkinAreGrantedByTheirIds()
 	{
 		Start("Menu");
-		SA_Singleton<UM_InAppPurchaseManager>.instance.MarkPaidForTest("Eagle");
-		SA_Singleton<UM_InAppPurchaseManager>.instance.MarkPaidForTest("Eagle_1");
+		UM_InAppPurchaseManager.instance.MarkPaidForTest("Eagle");
+		UM_InAppPurchaseManager.instance.MarkPaidForTest("Eagle_1");
 		Host.Server.MarkPaidForTest("Eagle");
 		Host.Server.MarkPaidForTest("Eagle_1");
 		Do("call Shop NextPlane", "call Shop NextPlane", "call Shop BuyCurrent", "wait 0.1");
@@ -139,7 +139,7 @@ public class ShopTests : Play
 	public void RestoreGrantsEachEarlierPurchase()
 	{
 		Start("Menu");
-		foreach (string id in new[] { "Falcon", "Falcon_1", "Hawk_1" }) SA_Singleton<UM_InAppPurchaseManager>.instance.MarkPaidForTest(id);
+		foreach (string id in new[] { "Falcon", "Falcon_1", "Hawk_1" }) UM_InAppPurchaseManager.instance.MarkPaidForTest(id);
 		Host.Server.MarkPaidForTest("Falcon");
 		Host.Server.MarkPaidForTest("Falcon_1");
 		Do("click Restore", "wait 0.2");
