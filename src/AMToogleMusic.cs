@@ -14,7 +14,7 @@ public class AMToogleMusic : ToogleEffect
     private void Awake()
     {
         // Awake runs before Start, so the key is set before the first ValueChanged reads it.
-        PreferenceKey = Preferences.PREF_MUSIC_ON.ToString();
+        PreferenceKey = Preferences.PREF_MUSIC_ON;
     }
 
     public override void ValueChanged()

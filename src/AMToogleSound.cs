@@ -7,7 +7,7 @@ public class AMToogleSound : ToogleEffect
 {
     private void Awake()
     {
-        PreferenceKey = Preferences.PREF_SOUND_ON.ToString();
+        PreferenceKey = Preferences.PREF_SOUND_ON;
     }
 
     private void Start()

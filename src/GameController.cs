@@ -29,7 +29,7 @@ public class GameController : MonoBehaviour
 	{
 		// The config must be a MissionDTO; otherwise _dto is null and the next line throws.
 		_dto = obj as MissionDTO;
-		GameObject go = (GameObject)Instantiate(_dto.Plane);
+		GameObject go = Instantiate(_dto.Plane);
 		go.transform.parent = PlayerSpawnPoint.transform;
 		go.transform.localPosition = Vector3.zero;
 		

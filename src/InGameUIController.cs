@@ -338,7 +338,7 @@ public class InGameUIController : MonoBehaviour {
 	private void ArmorChange (int armor)
 	{
 		// Armor 30 of 120 gives 0.25.
-		ArmorUI.value = (float)armor / (float)_maxArmor;	
+		ArmorUI.value = (float)armor / _maxArmor;	
 	}
 	
 	private void EnemyDestroyed()

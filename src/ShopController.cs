@@ -49,9 +49,8 @@ public class ShopController : Singleton<ShopController>
             {
                 return 0;
             }
-            // Scales the stat to a 0..1 bar, e.g. Armor 200 gives 0.5. The cast to float keeps the
-            // division from truncating.
-            return (float) _currentPlane.Stats.Armor / 400f;
+            // Scales the stat to a 0..1 bar, e.g. Armor 200 gives 0.5.
+            return _currentPlane.Stats.Armor / 400f;
         }
     }
     public float Speed
@@ -63,7 +62,7 @@ public class ShopController : Singleton<ShopController>
                 return 0;
             }
             // Speed 80 gives 0.8.
-            return (float) _currentPlane.Stats.Speed / 100;
+            return _currentPlane.Stats.Speed / 100;
         }
     }
     public float FireRate
@@ -76,7 +75,7 @@ public class ShopController : Singleton<ShopController>
             }
             // A smaller FireRate gives a longer bar, e.g. 0.1 gives 1 / 0.1 / 20 = 0.5. This is
             // float division, so zero yields infinity instead of throwing.
-            return 1f / (float)_currentPlane.Stats.FireRate / 20f;
+            return 1f / _currentPlane.Stats.FireRate / 20f;
         }
     }
     public float Damage
@@ -223,7 +222,7 @@ public class ShopController : Singleton<ShopController>
         get
         {
             // Damage 250 gives 0.5.
-            return (float)_showingMissile.Damage / 500f;
+            return _showingMissile.Damage / 500f;
         }
     }
     public string ShowingMissileBuyButton
@@ -309,7 +308,7 @@ public class ShopController : Singleton<ShopController>
     {
         get
         {
-            return (float)_showingGun.Damage / 50f;
+            return _showingGun.Damage / 50f;
         }
     }
     public float ShowingGunFireRatePerc
@@ -317,7 +316,7 @@ public class ShopController : Singleton<ShopController>
         get
         {
             // FireRate 0.1 gives 0.8 and 0.5 gives 0. Values above 0.5 go negative.
-            return (1f - (float)_showingGun.FireRate * 2f) / 1f;
+            return (1f - _showingGun.FireRate * 2f) / 1f;
         }
     }
     public string ShowingGunBuyButton
@@ -872,12 +871,12 @@ public class ShopController : Singleton<ShopController>
             var lastLevel = PlayerPrefs.GetString("LastPlayedLevel", "DIDNT_PLAY");
             GA.API.Design.NewEvent(_currentPlane.Name + ":COINS:" + lastLevel);
             var triesOf = PlayerPrefs.GetInt(string.Format("Tries:{0}", lastLevel), 0);
-            GA.API.Design.NewEvent(_currentPlane.Name+ ":TRIES:COINS", (float)triesOf);
+            GA.API.Design.NewEvent(_currentPlane.Name+ ":TRIES:COINS", triesOf);
             if (PlayerPrefs.GetInt("FIRST_PLANE_COINS", 0) == 0)
             {
                 PlayerPrefs.SetInt("FIRST_PLANE_COINS", 1);
                 var totalLevels = PlayerPrefs.GetInt("TimesPlayed", 0);
-                GA.API.Design.NewEvent("FirstPlaneBuy:COINS", (float)totalLevels);
+                GA.API.Design.NewEvent("FirstPlaneBuy:COINS", totalLevels);
             }
         }
         else
@@ -961,12 +960,12 @@ public class ShopController : Singleton<ShopController>
             var lastLevel = PlayerPrefs.GetString("LastPlayedLevel", "DIDNT_PLAY");
             GA.API.Design.NewEvent(_currentPlane.Name + ":USD:" + lastLevel);
             var triesOf = PlayerPrefs.GetInt(string.Format("Tries:{0}", lastLevel), 0);
-            GA.API.Design.NewEvent(_currentPlane.Name + ":TRIES:USD", (float)triesOf);
+            GA.API.Design.NewEvent(_currentPlane.Name + ":TRIES:USD", triesOf);
             if (PlayerPrefs.GetInt("FIRST_PLANE_USD", 0) == 0)
             {
                 PlayerPrefs.SetInt("FIRST_PLANE_USD", 1);
                 var totalLevels = PlayerPrefs.GetInt("TimesPlayed", 0);
-                GA.API.Design.NewEvent("FirstPlaneBuy:USD", (float)totalLevels);
+                GA.API.Design.NewEvent("FirstPlaneBuy:USD", totalLevels);
             }
         }
         else
@@ -981,12 +980,12 @@ public class ShopController : Singleton<ShopController>
             var lastLevel = PlayerPrefs.GetString("LastPlayedLevel", "DIDNT_PLAY");
             GA.API.Design.NewEvent(_currentSkin.name + ":USD:" + lastLevel);
             var triesOf = PlayerPrefs.GetInt(string.Format("Tries:{0}", lastLevel), 0);
-            GA.API.Design.NewEvent(_currentSkin.name + ":TRIES:USD", (float)triesOf);
+            GA.API.Design.NewEvent(_currentSkin.name + ":TRIES:USD", triesOf);
             if (PlayerPrefs.GetInt("FIRST_SKIN_USD", 0) == 0)
             {
                 PlayerPrefs.SetInt("FIRST_SKIN_USD", 1);
                 var totalLevels = PlayerPrefs.GetInt("TimesPlayed", 0);
-                GA.API.Design.NewEvent("FirstSkinBuy:USD", (float)totalLevels);
+                GA.API.Design.NewEvent("FirstSkinBuy:USD", totalLevels);
             }
         }
         
@@ -1014,14 +1013,14 @@ public class ShopController : Singleton<ShopController>
 
             var lastLevel = PlayerPrefs.GetString("LastPlayedLevel", "DIDNT_PLAY");
             var triesOf = PlayerPrefs.GetInt(string.Format("Tries:{0}", lastLevel), 0);
-            GA.API.Design.NewEvent(_currentSkin.name + ":TRIES:COINS", (float)triesOf);
+            GA.API.Design.NewEvent(_currentSkin.name + ":TRIES:COINS", triesOf);
             GA.API.Design.NewEvent(_currentSkin.name + ":COINS:" + lastLevel);
 
             if (PlayerPrefs.GetInt("FIRST_SKIN_COIN", 0) == 0)
             {
                 PlayerPrefs.SetInt("FIRST_SKIN_COIN", 1);
                 var totalLevels = PlayerPrefs.GetInt("TimesPlayed", 0);
-                GA.API.Design.NewEvent("FirstSkinBuy:COINS", (float)totalLevels);
+                GA.API.Design.NewEvent("FirstSkinBuy:COINS", totalLevels);
             }
 
             Lock.SetActive(false);

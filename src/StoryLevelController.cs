@@ -98,7 +98,7 @@ public class StoryLevelController : GameController
 		{
 			for (int i = 0; i < storyDTO.AmountOfEnemies; i++)
 			{
-				GameObject go = (GameObject)GameObject.Instantiate(storyDTO.EnemyPrefab);
+				GameObject go = GameObject.Instantiate(storyDTO.EnemyPrefab);
 				// Story mode needs at least AmountOfEnemies spawn points; otherwise the position
 				// is null and this throws.
 				go.transform.position = GetRandomSpawnPosition().position;
@@ -161,7 +161,7 @@ public class StoryLevelController : GameController
 		
 		for (int i = 0; i < _enemiesToKill; i++)
 		{
-			GameObject enemyGO = (GameObject)GameObject.Instantiate(storyDTO.EnemyPrefab);
+			GameObject enemyGO = GameObject.Instantiate(storyDTO.EnemyPrefab);
 			Transform pos = GetRandomSpawnPosition();
 			
 			// With every point taken, this refills the list and retries every 4 seconds. The enemy
