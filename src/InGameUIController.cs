@@ -140,8 +140,7 @@ public class InGameUIController : MonoBehaviour {
 		
 		_startingTime = Time.time;
 		
-		float sensitivy = PlayerPrefs.GetFloat("Sensitivity", 0.8f);
-		SensitivitySlider.value = sensitivy;
+		SensitivitySlider.value = PlayerPrefs.GetFloat("Sensitivity", 0.8f);
 	}
 
 	private void ButtonReleased (TouchInput obj)
@@ -171,13 +170,13 @@ public class InGameUIController : MonoBehaviour {
 	private void GameLost (MissionDTO dto)
 	{
 		if (GameLostPanel != null) {
-			bool firstMission = false;
+			bool giveCoins = false;
 			// True only after more than 60 seconds since Start: 75 s gives true, 45 s gives false.
 			float timePlayed = Time.time - _startingTime;
 			if (timePlayed > 60f) {
-				firstMission = true;
+				giveCoins = true;
 			} else {
-				firstMission = false;
+				giveCoins = false;
 			}
 			
 			// The casts below require dto to be a StoryDTO.
@@ -186,7 +185,7 @@ public class InGameUIController : MonoBehaviour {
 			((StoryDTO)dto).Stats.Gun.Amount = _gunAmmoLeft;
 			((StoryDTO)dto).Stats.Missile.Amount = _missilesLeft;
 			
-			GameLostPanel.LoadInformation(dto, firstMission, _isTimedMission);
+			GameLostPanel.LoadInformation(dto, giveCoins, _isTimedMission);
 		}
 	}
 	

@@ -48,10 +48,10 @@ public class InventoryController : Singleton<InventoryController> {
     void Start()
     {
         // Pending coins are applied once at start and then zeroed, so they are not credited twice.
-        int save = PlayerPrefs.GetInt("CoinsPending", 0);
-        if (save > 0)
+        int pending = PlayerPrefs.GetInt("CoinsPending", 0);
+        if (pending > 0)
         {
-            GameEvents.CoinBalanceChange(save);
+            GameEvents.CoinBalanceChange(pending);
             PlayerPrefs.SetInt("CoinsPending", 0);
         }
     }

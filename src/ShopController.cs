@@ -454,20 +454,19 @@ public class ShopController : Singleton<ShopController>
     public void GiveRandomReward()
     {
      
-        var allPlanes = new System.Collections.Generic.List<string>();
+        var unownedItems = new System.Collections.Generic.List<string>();
         foreach (var p in Planes)
         {
-            string firstName = p.Name;
             if (PlayerPrefs.GetInt(p.Name, 0) == 0)
             {
-                allPlanes.Add(firstName);
+                unownedItems.Add(p.Name);
             }
             else
             {
                 for (int i = 1; i < p.Planes.Length; i++)
                 {
                     if(PlayerPrefs.GetInt(p.Name + "_" + i, 0) == 0){
-                        allPlanes.Add(firstName + "_" + i);
+                        unownedItems.Add(p.Name + "_" + i);
                     }
                 }
             }
@@ -475,17 +474,16 @@ public class ShopController : Singleton<ShopController>
         }
         // At least one item must be unowned. With an empty list Range(0, 0) returns 0 and indexing
         // throws.
-        int allPlanesCount = allPlanes.Count;
-        int randomIndex = UnityEngine.Random.Range(0, allPlanesCount);
+        int randomIndex = UnityEngine.Random.Range(0, unownedItems.Count);
         string partialName;
 
         int realIndex = 0;
         string subindex = string.Empty;
         // Plane names must not contain '_'. The key is split on '_' to separate plane name from
         // skin index.
-        if (allPlanes[randomIndex].Contains("_"))
+        if (unownedItems[randomIndex].Contains("_"))
         {
-            var splitted = allPlanes[randomIndex].Split('_');
+            var splitted = unownedItems[randomIndex].Split('_');
             partialName = splitted[0];
             subindex = splitted[1];
             // Achievements are only granted here for skin rewards, not whole planes.
@@ -493,7 +491,7 @@ public class ShopController : Singleton<ShopController>
         }
         else
         {
-            partialName = allPlanes[randomIndex];
+            partialName = unownedItems[randomIndex];
             PlayerPrefs.SetInt(partialName + "_0", 1);
         }
 
@@ -506,7 +504,7 @@ public class ShopController : Singleton<ShopController>
             }
         }
         // Ownership is written before the display calls, so they show the item as owned.
-        PlayerPrefs.SetInt(allPlanes[randomIndex], 1);
+        PlayerPrefs.SetInt(unownedItems[randomIndex], 1);
         ChangePlane(realIndex, 0);
         if (subindex != string.Empty)
         {
